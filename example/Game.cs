@@ -39,8 +39,11 @@ public static class Game
         switch (words[0])
         {
             // A tap, click or contact comes within a frame, which then runs.
+            // As in Unity, only an enabled collider is tapped or touched.
             case "tap":
-                Find(rest).SendMessage("OnMouseDown");
+                GameObject tapped = Find(rest);
+                if (tapped.GetComponent<Collider2D>().enabled)
+                    tapped.SendMessage("OnMouseDown");
                 Engine.Frame();
                 break;
             case "click":
@@ -52,8 +55,11 @@ public static class Game
                 string[] names = rest.Split(' ');
                 GameObject a = Find(names[0]), b = Find(names[1]);
                 Collider2D colA = a.GetComponent<Collider2D>(), colB = b.GetComponent<Collider2D>();
-                a.SendMessage("OnTriggerEnter2D", colB);
-                b.SendMessage("OnTriggerEnter2D", colA);
+                if (colA.enabled && colB.enabled)
+                {
+                    a.SendMessage("OnTriggerEnter2D", colB);
+                    b.SendMessage("OnTriggerEnter2D", colA);
+                }
                 Engine.Frame();
                 break;
             case "key":

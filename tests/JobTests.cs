@@ -51,7 +51,7 @@ public class JobTests
     [Fact]
     public void ChoosingALevelFadesItsBallAndLoadsItBehindTheSmoke()
     {
-        Run("tap Level 3");
+        Run("tap Level 3", "tap Level 3");
         Once("sound CompSound1", "sound ButtonTap");
         Assert.False(Get<CircleCollider2D>("Level 3").enabled);
         Assert.Equal(3, PlayerPrefs.GetInt("SELECTLEVEL"));
