@@ -26,8 +26,8 @@ public class PlatformControl : MonoBehaviour {
     }
 
     /// <summary>
-    /// The activity's answer, sent by UnitySendMessage: "EASY,1" or "NEXT,1" when the reward was
-    /// earned, ",0" when it was not.
+    /// The activity's answer, sent by UnitySendMessage as "MSGTYPE,1" when the reward was earned
+    /// and "MSGTYPE,0" when it was not; GAME answers need nothing.
     /// </summary>
     void AndroidCallUnity(string msg)
     {

@@ -92,7 +92,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-    public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
     internal virtual Component CopyTo(GameObject owner)
     {
