@@ -26,7 +26,7 @@ public class AudioManager : MonoBehaviour {
     /// </summary>
     public static void StopMusic()
     {
-        if (AudioListener.pause == true)
+        if (AudioListener.pause)
         {
             AudioListener.pause = false;
         }

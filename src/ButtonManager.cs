@@ -215,7 +215,7 @@ public class ButtonManager : MonoBehaviour {
 	void Update () {
 		// MoveTowards goes 0.5 units per frame and stops exactly on the target, which is what lets
 		// the equality check finally succeed.
-		if(reachedR == false)
+		if(!reachedR)
         {
             Camera.main.transform.position = Vector3.MoveTowards(Camera.main.transform.position, rightPos, 0.5f);
             if (Camera.main.transform.position == rightPos)
@@ -224,7 +224,7 @@ public class ButtonManager : MonoBehaviour {
             }
         }
 
-        if (reachedL == false)
+        if (!reachedL)
         {
             Camera.main.transform.position = Vector3.MoveTowards(Camera.main.transform.position, leftPos, 0.5f);
             if (Camera.main.transform.position == leftPos)

@@ -11,11 +11,7 @@ public class DestroyParticle : MonoBehaviour {
 	void Update () {
 		// Destroys the object on the first frame its particle system is not playing, including a
 		// system that has not yet started.
-		if(this.gameObject.GetComponent<ParticleSystem>().isPlaying == true)
-        {
-
-        }
-        else
+		if(!this.gameObject.GetComponent<ParticleSystem>().isPlaying)
         {
             Destroy(this.gameObject);
         }

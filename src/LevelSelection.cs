@@ -31,7 +31,7 @@ public class LevelSelection : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         LevelCheck();
-        if(balltapped == true)
+        if(balltapped)
         {
             // The fade eases toward zero, so alpha approaches but never quite reaches 0.
             alpha = Mathf.Lerp(alpha, 0, Time.deltaTime * 2f);
