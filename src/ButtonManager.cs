@@ -38,7 +38,7 @@ public class ButtonManager : MonoBehaviour {
             return;
         // Level 1 never triggers an ad, and MAXLEVEL is raised before any ad request so the same
         // level never asks twice.
-        if (PlayerPrefs.GetInt("SELECTLEVEL") != 0 && PlayerPrefs.GetInt("SELECTLEVEL") > 1)
+        if (PlayerPrefs.GetInt("SELECTLEVEL") > 1)
         {
             PlayerPrefs.SetInt("MAXLEVEL", PlayerPrefs.GetInt("SELECTLEVEL"));
             // Odd levels request an interstitial; even levels that are multiples of six, such as
@@ -150,14 +150,14 @@ public class ButtonManager : MonoBehaviour {
     {
         // Stores the next reward time 24 hours from now as a DateTime binary value in string form,
         // since PlayerPrefs cannot hold a long.
-        System.DateTime theNewTime = System.DateTime.Now.Add(new System.TimeSpan(24, 00, 0));
+        System.DateTime theNewTime = System.DateTime.Now.Add(new System.TimeSpan(24, 0, 0));
         PlayerPrefs.SetString("EASYREWARDTIME", theNewTime.ToBinary().ToString());
         PlayerPrefs.Save();
     }
 
     public void ResetNEXTRewardTime()
     {
-        System.DateTime theNewTime = System.DateTime.Now.Add(new System.TimeSpan(24, 00, 0));
+        System.DateTime theNewTime = System.DateTime.Now.Add(new System.TimeSpan(24, 0, 0));
         PlayerPrefs.SetString("NEXTREWARDTIME", theNewTime.ToBinary().ToString());
         PlayerPrefs.Save();
     }

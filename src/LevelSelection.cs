@@ -7,7 +7,7 @@ public class LevelSelection : MonoBehaviour {
     public bool moving = true;
     public GameObject Effects;
     public Color[] myCol;
-    AsyncOperation async = null;
+    AsyncOperation async;
     private Animator myAnim;
     float alpha = 1;
     // Use this for initialization
@@ -63,7 +63,7 @@ public class LevelSelection : MonoBehaviour {
         // SELECTLEVEL only rises, so choosing an earlier level never lowers it.
         if (PlayerPrefs.GetInt("SELECTLEVEL") < int.Parse(gameObject.transform.parent.gameObject.name))
         {
-            PlayerPrefs.SetInt("SELECTLEVEL", (int.Parse(gameObject.transform.parent.gameObject.name)));
+            PlayerPrefs.SetInt("SELECTLEVEL", int.Parse(gameObject.transform.parent.gameObject.name));
         }
         
     }
