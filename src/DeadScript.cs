@@ -24,7 +24,7 @@ public class DeadScript : MonoBehaviour {
             // touched the trigger.
             Destroy(col.gameObject.transform.parent.gameObject);
             // Respawns one second later, after the fail sound has had time to play.
-            Invoke("Instati", 1f);
+            Invoke("Respawn", 1f);
             // The counter goes up to 5 and wraps to 0 on the sixth death.
             if(deads <= 4)
             {
@@ -40,7 +40,7 @@ public class DeadScript : MonoBehaviour {
         }
     }
 
-    void Instati()
+    void Respawn()
     {
         // Snaps the camera back to the origin, which CameraFollow treats as the point where
         // following starts.

@@ -19,10 +19,10 @@ public class GravityScript : MonoBehaviour {
             // Turns the field off for one second after the player enters so it cannot fire again
             // immediately.
             GetComponent<CircleCollider2D>().enabled = false;
-            Invoke("truekarega", 1f);
+            Invoke("EnableCollider", 1f);
         }
     }  
-    void truekarega()
+    void EnableCollider()
     {
         GetComponent<CircleCollider2D>().enabled = true;
     }
