@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static int activeScene;
         internal static double now;
 
-        public static void Print(string line) => Console.WriteLine(line);
+        internal static void Print(string line) => Console.WriteLine(line);
 
         // Keeps a host-built object out of the running scene, as a prefab.
         public static GameObject Prefab(GameObject prefab)
